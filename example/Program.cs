@@ -56,7 +56,7 @@ static string Status()
 {
     GameObject player = Find("Player")[0];
     playerController controller = player.GetComponent<playerController>();
-    string bushes = string.Join(" ", Find("Bush").Select(b => b.GetComponent<SpriteRenderer>().sprite?.name == "bush with berries" ? "berries" : "empty"));
+    string bushes = string.Join(" ", Find("Bush").Select(b => b.GetComponent<SpriteRenderer>().sprite == b.GetComponent<bushBehaviour>().withBerries ? "berries" : "empty"));
     string animals = string.Join(" ", Find("Enemy").Select(a => a.transform.position.ToString()));
     return $"time {Time.time:F2} | player {player.transform.position} {Shown("Player")} | health {controller.health:F1} bar {Find("Healthbar")[0].transform.localScale.x:F2} {Shown("Healthbar")} "
         + $"background {Shown("Healthbarbackground")} | drain {controller.decayRate:F3} | particles {Find("Healthbar")[0].GetComponent<ParticleSystem>().emission.rateOverTime:F3} "
