@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: game objects, their components and the engine's own frame loop,
 // which calls the scripts' Start, FixedUpdate and Update and moves the Rigidbody2D bodies.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -60,6 +61,24 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool started;
+
+        // The messages the engine sends, found by name once, when the behaviour is made.
+        internal readonly Action start;
+        internal readonly Action fixedUpdate;
+        internal readonly Action update;
+
+        public MonoBehaviour()
+        {
+            start = Message("Start");
+            fixedUpdate = Message("FixedUpdate");
+            update = Message("Update");
+        }
+
+        private Action Message(string name)
+        {
+            MethodInfo method = GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return method == null ? null : method.CreateDelegate<Action>(this);
+        }
     }
 
     public class Transform : Component
@@ -109,11 +128,11 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started).ToArray())
             {
                 behaviour.started = true;
-                Call(behaviour, "Start");
+                behaviour.start?.Invoke();
             }
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
-                Call(behaviour, "FixedUpdate");
+                behaviour.fixedUpdate?.Invoke();
             }
             foreach (GameObject gameObject in objects)
             {
@@ -121,15 +140,9 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
-                Call(behaviour, "Update");
+                behaviour.update?.Invoke();
             }
             Time.time += Time.deltaTime;
-        }
-
-        private static void Call(MonoBehaviour behaviour, string message)
-        {
-            MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            method?.Invoke(behaviour, null);
         }
     }
 }
