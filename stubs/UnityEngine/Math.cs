@@ -47,8 +47,6 @@ namespace UnityEngine
             float length = magnitude;
             this = length > 1e-5f ? this * (1 / length) : zero;
         }
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
     }
 
     public struct Vector3
