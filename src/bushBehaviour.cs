@@ -44,9 +44,9 @@ public class bushBehaviour : MonoBehaviour
         }
         float size = 0.5f;
         Vector3 PlayerLoc = GameObject.FindGameObjectsWithTag("Player")[0].transform.position;
-        Vector3 enemyLoc = this.transform.position;
-        float distanceToEnemy = Vector2.Distance(PlayerLoc, enemyLoc);
-        if (distanceToEnemy < size)
+        Vector3 bushLoc = this.transform.position;
+        float distanceToPlayer = Vector2.Distance(PlayerLoc, bushLoc);
+        if (distanceToPlayer < size)
         {
             if (this.hasBerries)
             {
@@ -59,13 +59,13 @@ public class bushBehaviour : MonoBehaviour
         }
 
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-        enemyLoc = this.transform.position;
+        bushLoc = this.transform.position;
         // Each enemy in range is checked in turn; only the first one while berries remain gets
         // fed.
         foreach (GameObject enemy in enemies)
         {
             Vector2 enemypos = enemy.transform.position;
-            float distanceFromChecked = Vector2.Distance(enemypos, enemyLoc);
+            float distanceFromChecked = Vector2.Distance(enemypos, bushLoc);
             if (distanceFromChecked < size)
             {
                 if (this.hasBerries)
