@@ -82,23 +82,23 @@ public class enemyBehaviour : MonoBehaviour
     /// </summary>
     private Transform GetClosestBushWithBerries(GameObject[] bushes)
     {
-        Transform tMin = null;
+        Transform closestBush = null;
         float minDist = Mathf.Infinity;
         Vector2 currentPos = this.transform.position;
-        foreach (GameObject t in bushes)
+        foreach (GameObject bush in bushes)
         {
-            if(t.GetComponent<bushBehaviour>().hasBerries)
+            if(bush.GetComponent<bushBehaviour>().hasBerries)
             {
-                float dist = Vector2.Distance(t.transform.position, currentPos);
+                float dist = Vector2.Distance(bush.transform.position, currentPos);
                 if (dist < minDist)
                 {
-                    tMin = t.transform;
+                    closestBush = bush.transform;
                     minDist = dist;
                 }
             }
             
         }
-        return tMin;
+        return closestBush;
     }
     // Update is called once per frame
     void Update()
